@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class DroneExplosion : MonoBehaviour {
+
+	public GameObject Deathzone;
+	public GameObject Dust;
+	public GameObject LargeDust;
+
+	private ScreenShake ss;
+
+	// Use this for initialization
+	void Start () 
+	{
+		ss = Camera.main.GetComponent<ScreenShake>();
+	}
+
+	private void OnTriggerEnter2D(Collider2D asd)
+	{
+		if(asd.tag == "Missile")
+		{
+			ss.Shake();
+			Destroy(asd.gameObject);
+
+			Deathzone.SetActive(true);
+			Deathzone.GetComponent<DeathzoneDeactivator>().OnActivation();
+
+			Instantiate(LargeDust, transform.position, Quaternion.identity);
+			Instantiate(LargeDust, transform.position, Quaternion.identity);
+			Instantiate(LargeDust, transform.position, Quaternion.identity);
+			Instantiate(Dust, transform.position, Quaternion.identity);
+			Instantiate(Dust, transform.position, Quaternion.identity);
+			Instantiate(Dust, transform.position, Quaternion.identity);
+			Instantiate(Dust, transform.position, Quaternion.identity);
+			Instantiate(Dust, transform.position, Quaternion.identity);
+		}
+	}
+}
