@@ -79,12 +79,12 @@ public class AnalyticsHandler : MonoBehaviour
 					{
 						{ "P1 Score: ", scrScore.Player1Score },
 						{ "P2 Score: ", scrScore.Player2Score },
-						{ "P1HC Knockback: ", PlayerPrefs.GetString("P1_HC_Knockback") },
-						{ "P1HC Stun Length: ", PlayerPrefs.GetString("P1_HC_Stunlength") },
-						{ "P1HC Points: ", PlayerPrefs.GetString("P1_HC_Points") },
-						{ "P2HC Knockback: ", PlayerPrefs.GetString("P2_HC_Knockback") },
-						{ "P2HC Stun Length: ", PlayerPrefs.GetString("P2_HC_Stunlength") },
-						{ "P2HC Points: ", PlayerPrefs.GetString("P2_HC_Points") }
+						{ "P1HC Knockback: ", PlayerPrefs.GetInt("P1_HC_Knockback") },
+						{ "P1HC Stun Length: ", PlayerPrefs.GetInt("P1_HC_Stunlength") },
+						{ "P1HC Points: ", PlayerPrefs.GetInt("P1_HC_Points") },
+						{ "P2HC Knockback: ", PlayerPrefs.GetInt("P2_HC_Knockback") },
+						{ "P2HC Stun Length: ", PlayerPrefs.GetInt("P2_HC_Stunlength") },
+						{ "P2HC Points: ", PlayerPrefs.GetInt("P2_HC_Points") }
 					}
 				);
 			break;

@@ -27,6 +27,7 @@ public class MenuButtons : MonoBehaviour
 
     public GameObject[] greenLightIcons;
     public GameObject variableManager;
+    public GameObject networkManager;
 
     public GameObject gibSpawner;
 
@@ -52,6 +53,11 @@ public class MenuButtons : MonoBehaviour
 
         ss = GetComponent<ScreenShake>();
         ah = variableManager.GetComponent<AnalyticsHandler>();
+
+        if (Application.loadedLevelName == "chooseLevelOnline" && !GameObject.Find("NetworkManager(Clone)"))
+        {
+            Instantiate(networkManager);
+        }
 
         p1Controller = PlayerPrefs.GetInt("P1_Controller");
         p2Controller = PlayerPrefs.GetInt("P2_Controller");

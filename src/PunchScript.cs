@@ -60,14 +60,14 @@ public class PunchScript : Photon.MonoBehaviour {
 		audio = GetComponent<AudioSource>();
 		hitbox = GetComponent<Collider2D>();
 
-		// Offline, the handicap slot follows this object's name. Online it is always slot 1, so
-		// P1_HC_Knockback applies to every player.
+		// Offline, the handicap slot follows the owning player's name. Online it is always slot 1,
+		// so P1_HC_Knockback applies to every player.
 		int player = 0;
 		if(PhotonNetwork.offlineMode){
-			if(this.name == "Player1"){
+			if(transform.parent.name == "Player1"){
 				player = 1;
 			}
-			else if(this.name == "Player2"){
+			else if(transform.parent.name == "Player2"){
 				player = 2;
 			}
 		}

@@ -20,6 +20,9 @@ public class SceneManager : MonoBehaviour {
 		// Each default is written only when its key is absent, so saved choices survive every
 		// visit to the title scene. The players start on different keyboard styles, C and A.
 		if (Application.loadedLevelName == "titleGreenLight") {
+			if (!GameObject.Find ("VariableManager(Clone)")) {
+				Instantiate (variableManager);
+			}
 			if (PlayerPrefs.HasKey ("P1_Controller") != true) {
 				PlayerPrefs.SetInt ("P1_Controller", 0);
 			}
@@ -115,7 +118,7 @@ public class SceneManager : MonoBehaviour {
 			SetSlider(PlayerPrefs.GetInt("P1_HC_Stunlength"), "Canvas/Stun1Slider");
 			SetSlider(PlayerPrefs.GetInt("P2_HC_Stunlength"), "Canvas/Stun2Slider");
 			SetSlider(PlayerPrefs.GetInt("P1_HC_Points"), "Canvas/Points1Slider");
-			SetSlider(PlayerPrefs.GetInt("P2_HC_Points"), "Canvas/Points1Slider");
+			SetSlider(PlayerPrefs.GetInt("P2_HC_Points"), "Canvas/Points2Slider");
 		}
 		else if(Application.loadedLevelName == "optionsScreen"){
 			// Resolution choices are shown only in a desktop window. Fullscreen or the web player

@@ -23,7 +23,7 @@ public class SwitchScript2 : Photon.MonoBehaviour
     private bool[] switchspawns = new bool[6]; //Switchspawns
     public float trapspawntimer; //Timer for activating trap.
     public GameObject[] SwitchGibs; //Gibs for punch effect.
-    private GameControllerScriptStage2 gc;
+    private GameControllerScript gc;
     private ScreenShake ss;
     public GameObject Effects;
     private GameObject ef;
@@ -33,7 +33,7 @@ public class SwitchScript2 : Photon.MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        gc = GameObject.Find("GameController").GetComponent<GameControllerScriptStage2>();
+        gc = GameObject.Find("GameController").GetComponent<GameControllerScript>();
         ss = Camera.main.GetComponent<ScreenShake>();
         for (int i = 0; i < spawns.Length; i++)
         {
