@@ -1,6 +1,6 @@
 // Stand-in for the Photon client's message pump: a hidden DontDestroyOnLoad object whose Update delivers
-// the server's answers (callbacks by name, relayed RPCs) one frame after the request, and runs the
-// OnPhotonSerializeView passes of observed views while another player is in the room.
+// the server's answers (callbacks by name, relayed RPCs) one frame after the request, and which (with its
+// LateUpdate) runs the OnPhotonSerializeView passes of observed views while another player is in the room.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -44,26 +44,33 @@ internal class PhotonHandler : UnityEngine.MonoBehaviour
         List<KeyValuePair<float, Action>> due = queue.GetRange(0, n);
         queue.RemoveRange(0, n);
         foreach (KeyValuePair<float, Action> d in due) d.Value();
-        Serialize();
+        Serialize(true);
     }
 
-    // Own views write their state (sent to the others); the idle opponent's copy of a view sends back
-    // the state this client's copy already has, so remote views read their own values.
-    static void Serialize()
+    void LateUpdate()
+    {
+        if (this == instance) Serialize(false);
+    }
+
+    // Own views write their state at the send rate (sent to the others). The idle opponent's client
+    // mirrors this one, so at the end of every frame each remote view reads back the state its copy here
+    // has: remote copies keep what happened to them here and never chase a stale position.
+    static void Serialize(bool own)
     {
         Room r = PhotonNetwork.room;
         if (PhotonNetwork.offlineMode || r == null || r.playerCount < 2) return;
-        if (++serializeFrames < 60 / Mathf.Max(1, PhotonNetwork.sendRateOnSerialize)) return;
-        serializeFrames = 0;
+        if (own && ++serializeFrames < 60 / Mathf.Max(1, PhotonNetwork.sendRateOnSerialize)) return;
+        if (own) serializeFrames = 0;
         foreach (PhotonView v in UnityEngine.Object.FindObjectsOfType<PhotonView>())
         {
+            if (v.isMine != own) continue;
             UnityEngine.MonoBehaviour mb = v.observed as UnityEngine.MonoBehaviour;
             MethodInfo m = mb == null ? null : Find(mb.GetType(), "OnPhotonSerializeView", 2);
             if (m == null) continue;
             PhotonMessageInfo info = new PhotonMessageInfo(v.owner ?? PhotonNetwork.player, v);
             PhotonStream written = new PhotonStream(true, null);
             Call(m, mb, new object[] { written, info });
-            if (!v.isMine && mb != null) Call(m, mb, new object[] { new PhotonStream(false, written.ToArray()), info });
+            if (!own) Call(m, mb, new object[] { new PhotonStream(false, written.ToArray()), info });
         }
     }
 
