@@ -120,7 +120,7 @@ public static class Stage2
         GameObject m = B.Prefab(name, "Missile");
         StageCommon.Rend(m, 0.8f, 0.3f);
         StageCommon.Box(m, 0.4f, 0.3f, true);
-        m.AddComponent<Rigidbody2D>().isKinematic = true;
+        m.AddComponent<Rigidbody2D>().gravityScale = 0;
         m.AddComponent<DroneMissile>().speed = 12;
         return m;
     }

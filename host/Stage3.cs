@@ -11,7 +11,7 @@ public static class Stage3
 {
     public static void Build()
     {
-        C.Build("stage3", true, new[] { new Vector2(0, -6.3f), new Vector2(-6.5f, -3.3f), new Vector2(6.5f, -3.3f) });
+        C.Build("stage3", true, new[] { new Vector2(0, -6.3f), new Vector2(-8.5f, -3.3f), new Vector2(8.5f, -3.3f) });
         C.Ground("Ground", -13, 13, -7);
         C.Wall("Left Wall", -13.5f, -7, 10);
         C.Wall("Right Wall", 13.5f, -7, 10);

@@ -4,7 +4,6 @@
 // two pendulums and the wall spikes (both run by their Animators).
 // Players start on the top platform at x 1.5 (Player1) and -1.5 (Player2), as PlayerMovement puts them.
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using B = Build;
 using C = StageCommon;
@@ -13,7 +12,7 @@ public static class Stage4
 {
     public static void Build()
     {
-        C.Build("stage4", true, new[] { new Vector2(0, -6.3f), new Vector2(-8.5f, -2.1f), new Vector2(8.5f, -2.1f) });
+        C.Build("stage4", true, new[] { new Vector2(0, -6.3f), new Vector2(-10, -2.1f), new Vector2(10, -2.1f) });
         // Ground: x from, x to, top. Floor, low steps, side ledges, the middle, high ledges, the top.
         float[] ground = { -13, 13, -7, -5, -2, -4.5f, 2, 5, -4.5f, -11, -6, -2.83f, 6, 11, -2.83f, -3.5f, 3.5f, 0.07f, -11, -6, 2.97f, 6, 11, 2.97f, -4, 4, 5.87f };
         for (int i = 0; i < ground.Length; i += 3)
@@ -37,6 +36,7 @@ public static class Stage4
         sw.traps = new[] { StormTrap() };
         sw.pendulums = new GameObject[2];
         sw.spikes = new GameObject[2];
+        // A pendulum over each high ledge (its blade sweeps the ledge), spikes in each wall.
         for (int i = 0; i < 2; i++)
         {
             float side = i == 0 ? -1 : 1;
@@ -46,7 +46,13 @@ public static class Stage4
             sw.pendulums[i] = p;
             GameObject s = B.Obj("Spikes" + (i + 1), null, 12 * side, 0);
             s.AddComponent<Animator>();
-            s.AddComponent<TrapClip>().parts = new[] { Fixed(C.Zone("SpikesUp", s, 0, 3.47f, 3, 1, false)), Fixed(C.Zone("SpikesMiddle", s, 0, -2.33f, 3, 1, false)), Fixed(C.Zone("SpikesDown", s, 0, -6.5f, 3, 1, false)) };
+            // Rows out of the wall at the high ledges, the low ledges and the floor.
+            GameObject[] rows = new GameObject[3];
+            for (int r = 0; r < 3; r++)
+            {
+                rows[r] = Fixed(C.Zone(new[] { "SpikesUp", "SpikesMiddle", "SpikesDown" }[r], s, 0, new[] { 3.47f, -2.33f, -6.5f }[r], 3, 1, false));
+            }
+            s.AddComponent<TrapClip>().parts = rows;
             sw.spikes[i] = s;
         }
     }
@@ -98,10 +104,10 @@ public static class Stage4
 // each frame it reads the Animator's parameters and moves or shows the deadly parts as the clips
 // would. A pendulum ("Active") swings its blade while active and holds it up out of the arena
 // otherwise; wall spikes thrust out the upper, middle or lower row on activate_u/m/d and all pull
-// back when "active" goes false.
+// back when "active" goes false. One part means a pendulum, three a set of spikes; a row's trigger is
+// used up as a clip's transition would.
 public class TrapClip : MonoBehaviour
 {
-    static readonly FieldInfo Params = typeof(Animator).GetField("parameters", BindingFlags.NonPublic | BindingFlags.Instance);
     static readonly string[] Rows = { "activate_u", "activate_m", "activate_d" };
     public GameObject[] parts;
     Animator an;
@@ -114,31 +120,25 @@ public class TrapClip : MonoBehaviour
 
     void Update()
     {
-        Dictionary<string, object> p = (Dictionary<string, object>)Params.GetValue(an);
         if (parts.Length == 1)
         {
-            bool on = Is(p, "Active");
+            bool on = an.GetBool("Active");
             t = on ? t + Time.deltaTime : 0;
             transform.rotation = Quaternion.Euler(0, 0, on ? 50 * Mathf.Sin(t * 2.5f) : 180);
             return;
         }
         for (int i = 0; i < Rows.Length; i++)
         {
-            if (Is(p, Rows[i]))
+            if (an.GetBool(Rows[i]))
             {
-                p[Rows[i]] = false;
+                an.ResetTrigger(Rows[i]);
                 parts[i].SetActive(true);
             }
-            if (!Is(p, "active"))
+            if (!an.GetBool("active"))
             {
                 parts[i].SetActive(false);
             }
         }
     }
 
-    static bool Is(Dictionary<string, object> p, string name)
-    {
-        object v;
-        return p.TryGetValue(name, out v) && v is bool && (bool)v;
-    }
 }

@@ -206,10 +206,12 @@ public static class StageCommon
         Rend(m.pSprite, 0.8f, 1).color = name == "Player1" ? new Color(0.4f, 0.6f, 1f, 1f) : new Color(1f, 0.4f, 0.4f, 1f);
         m.pSprite.AddComponent<Animator>();
 
-        // The fist: a trigger in front of the player, open while punching. Named after the player it
-        // would be found by GameObject.Find("Player1") and reset the victim's stun, so it is "Punch".
+        // The fist: a trigger in front of the player, closed until a punch opens it. Named after the player
+        // it would be found by GameObject.Find("Player1") and reset the victim's stun, so it is "Punch".
         m.punch = B.Obj("Punch", p, 0, 0, name + "Punch", PlayerLayer);
-        Box(m.punch, 1f, 0.8f, true).offset = new Vector2(-0.7f, 0);
+        BoxCollider2D fist = Box(m.punch, 1f, 0.8f, true);
+        fist.offset = new Vector2(-0.7f, 0);
+        fist.enabled = false;
         m.punch.AddComponent<AudioSource>();
         PunchScript punch = m.punch.AddComponent<PunchScript>();
         punch.Force = 500;

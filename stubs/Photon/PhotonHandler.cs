@@ -45,6 +45,7 @@ internal class PhotonHandler : UnityEngine.MonoBehaviour
         queue.RemoveRange(0, n);
         foreach (KeyValuePair<float, Action> d in due) d.Value();
         Serialize(true);
+        Serialize(false);
     }
 
     void LateUpdate()
@@ -53,8 +54,9 @@ internal class PhotonHandler : UnityEngine.MonoBehaviour
     }
 
     // Own views write their state at the send rate (sent to the others). The idle opponent's client
-    // mirrors this one, so at the end of every frame each remote view reads back the state its copy here
-    // has: remote copies keep what happened to them here and never chase a stale position.
+    // mirrors this one, so each remote view reads back the state its copy here has, before the scripts'
+    // Update (after their Start) and again at the end of the frame: remote copies keep what happened to
+    // them here and never chase a stale position.
     static void Serialize(bool own)
     {
         Room r = PhotonNetwork.room;

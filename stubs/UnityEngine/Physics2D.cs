@@ -153,7 +153,7 @@ namespace UnityEngine
             Dictionary<long, Collider2D[]> now = new Dictionary<long, Collider2D[]>();
             foreach (Collider2D a in cols)
             {
-                if (body[a] == null) continue;
+                if (body[a] == null || body[a].isKinematic) continue; // as in Unity 5, a pair needs a dynamic body
                 Bounds ab = a.bounds;
                 foreach (Collider2D b in cols)
                 {

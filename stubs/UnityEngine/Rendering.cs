@@ -101,6 +101,8 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public void SetTrigger(string name) { parameters[name] = true; }
+        public void ResetTrigger(string name) { parameters[name] = false; }
+        public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
         public void Play(string stateName) { CurrentStateName = stateName; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(CurrentStateName); }
     }
