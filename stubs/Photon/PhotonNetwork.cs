@@ -11,25 +11,13 @@ public static class PhotonNetwork
     static readonly PhotonPlayer localPlayer = new PhotonPlayer(true, -1);
 
     public static bool autoJoinLobby = true;
-    public static int sendRate = 20;
     public static int sendRateOnSerialize = 10;
 
     public static PhotonPlayer player { get { return localPlayer; } }
     public static Room room { get { return currentRoom; } }
     public static bool inRoom { get { return currentRoom != null; } }
     public static bool connected { get { return offline || (state != ClientState.Disconnected && state != ClientState.ConnectingToMasterserver); } }
-    public static ClientState connectionStateDetailed { get { return offline ? ClientState.Joined : state; } }
     public static bool isMasterClient { get { return offline || (currentRoom != null && currentRoom.masterClientId == localPlayer.ID); } }
-
-    public static PhotonPlayer[] playerList
-    {
-        get { return currentRoom == null ? new[] { localPlayer } : currentRoom.players.ToArray(); }
-    }
-
-    public static PhotonPlayer[] otherPlayers
-    {
-        get { return currentRoom == null ? new PhotonPlayer[0] : currentRoom.players.FindAll(p => !p.isLocal).ToArray(); }
-    }
 
     // Offline mode puts this client, as player 1 and master, in a room of its own; it can't start while connected.
     public static bool offlineMode
@@ -204,7 +192,6 @@ public static class PhotonNetwork
         localPlayer.ID = -1;
         lastViewId = lastRoomNumber = 0;
         autoJoinLobby = true;
-        sendRate = 20;
         sendRateOnSerialize = 10;
         PhotonHandler.Clear(true);
     }

@@ -11,7 +11,7 @@ public enum DisconnectCause
     DisconnectByServerLogic, DisconnectByServerUserLimit, Exception, InvalidRegion, MaxCcuReached, InvalidAuthentication
 }
 
-public enum ClientState { Disconnected, ConnectingToMasterserver, ConnectedToMaster, JoinedLobby, Joining, Joined }
+internal enum ClientState { Disconnected, ConnectingToMasterserver, ConnectedToMaster, JoinedLobby, Joining, Joined }
 
 [AttributeUsage(AttributeTargets.Method)]
 public class RPC : Attribute { }
@@ -105,7 +105,6 @@ public class PhotonStream
     }
 
     public bool isWriting { get { return writing; } }
-    public bool isReading { get { return !writing; } }
     public int Count { get { return data.Count; } }
 
     public void SendNext(object obj)
@@ -141,9 +140,5 @@ namespace ExitGames.Client.Photon
 
     public class OperationResponse
     {
-        public byte OperationCode;
-        public short ReturnCode;
-        public string DebugMessage;
-        public Dictionary<byte, object> Parameters = new Dictionary<byte, object>();
     }
 }

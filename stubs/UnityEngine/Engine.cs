@@ -69,7 +69,7 @@ namespace UnityEngine
         static readonly List<GameObject> built = new List<GameObject>();
         static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
         static readonly Dictionary<(Type, string), MethodInfo> plain = new Dictionary<(Type, string), MethodInfo>();
-        internal static int frame, levelIndex = -1;
+        internal static int frame;
         internal static double time, realtime, levelLoadTime, fixedDebt = FixedStep / 2, fixedTime = -fixedDebt;
         internal static float timeScale = 1, deltaTime;
         internal static bool inFixed;
@@ -94,7 +94,6 @@ namespace UnityEngine
             doomed.Clear();
             built.Clear();
             frame = 0;
-            levelIndex = -1;
             time = realtime = levelLoadTime = 0;
             // Half a step owed from the start: of every six frames the one without a fixed step is the
             // fourth, so a key pressed after whole or half seconds reaches FixedUpdate too.
@@ -517,7 +516,6 @@ namespace UnityEngine
             objects.RemoveAll(g => g.destroyed || g.transform.root.gameObject.asset);
             doomed.RemoveAll(d => Object.Dead(d.Key));
             levelName = name;
-            levelIndex = index;
             levelLoadTime = time;
             building = true;
             built.Clear();

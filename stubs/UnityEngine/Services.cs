@@ -11,7 +11,6 @@ namespace UnityEngine
     public static class Application
     {
         public static string loadedLevelName { get { return Engine.levelName; } }
-        public static int loadedLevel { get { return Engine.levelIndex; } }
         public static bool isWebPlayer { get { return false; } }
 
         // The load happens at the end of the frame.

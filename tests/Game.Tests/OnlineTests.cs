@@ -45,7 +45,7 @@ public class OnlineTests
         }
         Assert.Contains("[scene] main", p.Output);
         Assert.False(PhotonNetwork.offlineMode);
-        Assert.Equal(ClientState.ConnectingToMasterserver, PhotonNetwork.connectionStateDetailed);
+        Assert.False(PhotonNetwork.connected);
         Probe probe = new GameObject("Probe").AddComponent<Probe>();
 
         // In the lobby it asks for a random room, none is open, so it creates one and is its master.
