@@ -1,4 +1,4 @@
-// Prefabs and placeholder art shared by the menu and stage scenes. Each prefab is built once per
+// Stand-in for the prefab files and the placeholder art shared by the menu and stage scenes. Each prefab is built once per
 // registration of the scenes (Scenes.RegisterAll clears the cache after an engine reset).
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// The second stage, scene "stage2": a station floor with elevators at both ends, lamps, snipers,
+// Stand-in for the scene file of the second stage, "stage2": a station floor with elevators at both ends, lamps, snipers,
 // a missile drone and trains crossing the floor; punching the switch (SwitchScript2) sets them off.
 using UnityEngine;
 using B = Build;

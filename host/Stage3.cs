@@ -1,4 +1,4 @@
-// The third stage, scene "stage3": a factory floor under five platforms, a crane sweeping between
+// Stand-in for the scene file of the third stage, "stage3": a factory floor under five platforms, a crane sweeping between
 // its points, a robot walking the floor (the switch rides it at first), coloured lights, and the
 // traps SwitchScript3 sets off: shurikens thrown from every platform, the crane turning fast, a
 // laser over the middle of the floor, the robot's beams and caltrop barrels.

@@ -1,4 +1,4 @@
-// The fourth stage, scene "stage4": a tower of platforms in a storm (the background under
+// Stand-in for the scene file of the fourth stage, "stage4": a tower of platforms in a storm (the background under
 // Enviroment scrolls, ten times faster while the Tornado is out), and the traps SwitchScript4 sets
 // off: confusion (controls swapped), the storm over the lower field (fog and the Tornado, traps[0]),
 // two pendulums and the wall spikes (both run by their Animators).

@@ -1,4 +1,4 @@
-// What the four stage scenes share, built the way their scene files would hold it.
+// Stand-in for what the four stage scene files share, built the way those files would hold it.
 // Use from a stage builder:  StageCommon.Build("main");  then add the stage's own objects and read
 // StageCommon.GameController / Container / Canvas / Switch / Camera (scene objects) and
 // StageCommon.Effects / AudioPlay / GibSpawner / SwitchEf / SwitchGibs (prefabs), and call

@@ -1,4 +1,4 @@
-// The first stage, scene "main": a floor under three platforms, statues at the sides that shoot darts
+// Stand-in for the scene file of the first stage, "main": a floor under three platforms, statues at the sides that shoot darts
 // along the floor, sawblades, acid rising over the floor and lightning from the sky, all set off by
 // punching the switch (SwitchScript).
 using UnityEngine;
