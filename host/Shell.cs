@@ -102,17 +102,10 @@ public static class Shell
         return k;
     }
 
-    // An object by path from a root, inactive objects below an active root included (as the inspector sees them).
+    // An object by path from a root, inactive objects below an active root included, as GameObject.Find reaches them.
     public static GameObject Find(string path)
     {
         GameObject g = GameObject.Find(path);
-        string[] parts = path.Split('/');
-        for (int i = parts.Length - 1; g == null && i > 0; i--)
-        {
-            GameObject root = GameObject.Find(string.Join("/", parts, 0, i));
-            Transform t = root == null ? null : root.transform.Find(string.Join("/", parts, i, parts.Length - i));
-            g = t == null ? null : t.gameObject;
-        }
         if (g == null)
         {
             Say("[shell] no object " + path);

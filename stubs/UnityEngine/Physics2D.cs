@@ -150,16 +150,18 @@ namespace UnityEngine
                 rb.transform.position += (Vector3)(rb.velocity * dt);
                 Collide(rb, cols, body);
             }
+            // The bodies have moved: each collider's box once, for every pair it is tested in.
+            Dictionary<Collider2D, Bounds> box = new Dictionary<Collider2D, Bounds>();
+            foreach (Collider2D c in cols) box[c] = c.bounds;
             Dictionary<long, Collider2D[]> now = new Dictionary<long, Collider2D[]>();
             foreach (Collider2D a in cols)
             {
                 if (body[a] == null || body[a].isKinematic) continue; // as in Unity 5, a pair needs a dynamic body
-                Bounds ab = a.bounds;
                 foreach (Collider2D b in cols)
                 {
                     if (b == a || !a.isTrigger && !b.isTrigger || body[b] == body[a] || b.gameObject == a.gameObject) continue;
                     long key = a.id < b.id ? ((long)a.id << 32) | (uint)b.id : ((long)b.id << 32) | (uint)a.id;
-                    if (!now.ContainsKey(key) && ab.Overlaps(b.bounds)) now[key] = new[] { a, b };
+                    if (!now.ContainsKey(key) && box[a].Overlaps(box[b])) now[key] = new[] { a, b };
                 }
             }
             foreach (KeyValuePair<long, Collider2D[]> p in now)
