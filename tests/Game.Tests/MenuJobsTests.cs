@@ -244,7 +244,6 @@ public class MenuJobsTests
     [Fact] // J19, with the handicaps the game-over event carries
     public void Results_show_the_higher_score_or_a_draw_send_their_events_and_ending_resets_the_scores()
     {
-        scrScore.Player1Score = scrScore.Player2Score = 0; // statics outlive a Play, as a new program would not
         using Play p = Start("ButtonHandicap");
         p.Do("slide Canvas/Knockback1Slider 3", "slide Canvas/Stun2Slider 1", "slide Canvas/Points2Slider 2", "press Escape", "wait 0.1", "press Escape", "wait 0.1");
         string won = Match(p, () => scrScore.AddPlayer2Score(2));

@@ -31,7 +31,6 @@ public class OnlineTests
     public void An_online_stage_connects_waits_for_the_opponent_counts_down_spawns_both_players_and_EndGame_disconnects()
     {
         using Play p = new Play();
-        scrScore.Player1Score = scrScore.Player2Score = 0; // static: what an earlier game in this process left
         p.Do("wait 1", "press Space", "wait 0.1", "press Escape", "wait 0.1", "press Escape", "wait 0.1", "click Canvas/ButtonOnline", "wait 1.1");
         Assert.Contains("[scene] chooseLevelOnline", p.Output);
         Assert.True(PhotonNetwork.offlineMode);

@@ -11,11 +11,9 @@ using Xunit;
 static class Arena
 {
     // Into the stage behind Canvas/Button{stage} ("Main", "Stage2" ...), running HANDICAP commands on the
-    // handicap page on the way. Returns 0.2 s into the stage, during the countdown. The match scores are
-    // statics that outlive a Play, so they start at 0 as in a fresh program.
+    // handicap page on the way. Returns 0.2 s into the stage, during the countdown.
     public static Play Enter(int seed, string stage = "Main", params string[] handicap)
     {
-        scrScore.Player1Score = scrScore.Player2Score = 0;
         Play p = new Play(seed);
         p.Do("wait 1", "press Space", "wait 0.5", "press Escape", "wait 1.5");
         if (handicap.Length > 0)
