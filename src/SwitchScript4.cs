@@ -46,7 +46,7 @@ public class SwitchScript4 : Photon.MonoBehaviour {
 
 	void Update(){
 		if (p1Mov == null) {
-			if(GameObject.Find("Canvas/BeginCount"))
+			if(!GameObject.Find("Player1") || !GameObject.Find("Player2"))
 				return;
 			p1Mov = GameObject.Find ("Player1").GetComponent<PlayerMovement> ();
 			p2Mov = GameObject.Find ("Player2").GetComponent<PlayerMovement> ();

@@ -247,9 +247,10 @@ public class StageJobsTests
             new Trap(1, 3, A("hold RightArrow 0.8", "wait 1"), 1, () => GameObject.Find("Pendulum1").GetComponent<Animator>().GetBool("Active")),
             new Trap(7, 4, A("hold RightArrow 1.3", "wait 1.2"), 1, () => GameObject.Find("Spikes2").GetComponent<Animator>().GetBool("active")),
             new Trap(3, 2, A("hold RightArrow 1.3", "wait 7"), 1, () => GameObject.Find("FogArea") != null));
-        // Confusion swaps the players' keys: Player1's left key now walks right.
-        using Play p = Arena.Fight(2, "Stage4");
-        p.Do("hold RightArrow 0.2", "press KeypadEnter", "wait 0.2");
+        // Confusion swaps the players' keys: Player1's left key now walks right. Punched while "FIGHT!" shows.
+        using Play p = Arena.Enter(2, "Stage4");
+        p.Do("wait 2.85", "hold RightArrow 0.2", "press KeypadEnter", "wait 0.2");
+        Assert.NotNull(GameObject.Find("Canvas/BeginCount"));
         Assert.True(Arena.Slots()[1] && Arena.Player(1).Confusion.activeInHierarchy);
         float x = Arena.X("Player1");
         p.Do("hold LeftArrow 0.3");
