@@ -201,39 +201,26 @@ public static class PhotonNetwork
 public static class PhotonServer
 {
     internal static readonly List<Room> rooms = new List<Room>();
-    static int opponents;
 
     public static void Reset()
     {
         rooms.Clear();
-        opponents = 0;
         PhotonNetwork.ResetClient();
     }
 
     internal static Room OpenRoom() { return rooms.Find(r => r.open && r.visible && r.HasSpace); }
 
-    // A remote player does random matchmaking: it joins the open room (the local client's room raises
-    // OnPhotonPlayerConnected next frame) or, when there is none, opens a room and waits in it.
+    // A remote player does random matchmaking: it joins the local client's open room, which raises
+    // OnPhotonPlayerConnected next frame. With no such room it only says so.
     public static void OpponentJoins()
     {
+        Room r = PhotonNetwork.offlineMode ? null : PhotonNetwork.room;
+        if (r == null || !(r.open && r.HasSpace))
+        {
+            Debug.LogWarning("The opponent can't join: " + (r == null ? "no room is open" : r.ToString()) + ".");
+            return;
+        }
         PhotonPlayer p = new PhotonPlayer(false, -1);
-        Room mine = PhotonNetwork.offlineMode ? null : PhotonNetwork.room;
-        if (mine != null && !(mine.open && mine.HasSpace))
-        {
-            Debug.LogWarning("The opponent can't join: " + mine + ".");
-            return;
-        }
-        Room r = mine ?? OpenRoom();
-        if (r == null)
-        {
-            r = new Room("Opponent room " + (++opponents), new RoomOptions { maxPlayers = 2 });
-            rooms.Add(r);
-        }
-        if (r != mine)
-        {
-            r.Add(p);
-            return;
-        }
         PhotonHandler.Later(() =>
         {
             if (PhotonNetwork.room != r || !r.HasSpace) return;
