@@ -111,6 +111,7 @@ public class AnalyticsHandler : MonoBehaviour
 	}
 
 	void ResetCounts(){
+		deathsToDeathray = 0;
 		for (int i = 0; i < deathsToS1Traps.Length; i++) {
 			deathsToS1Traps[i] = 0;
 		}

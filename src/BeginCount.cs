@@ -70,7 +70,7 @@ public class BeginCount : Photon.MonoBehaviour
 				started = true;
 		//reduce the countdown starting from 3
 				visibleSeconds--; 
-				Invoke ("ReduceSeconds", 60 * Time.deltaTime);
+				Invoke ("ReduceSeconds", 1);
 
 				if (visibleSeconds == 0 && PhotonNetwork.offlineMode) {
 						activate ();	//set the players active

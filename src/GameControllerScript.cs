@@ -36,7 +36,7 @@ public class GameControllerScript : Photon.MonoBehaviour {
 	public GameObject Dart;
 	public bool statuesActive;
 	private float statueTimer;
-	private float statueAnimTimer;
+	private float statueAnimTimer = 1f; //The dart leaves after the shooting animation and its 0.85 s audio cue
 	public float statueShootingRate = 15f; //How often a statue randomly shoots
 	private int shootingStatue;
 	

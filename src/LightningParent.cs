@@ -40,7 +40,7 @@ public class LightningParent : MonoBehaviour {
                 if (countB[i] > 0) {
                     b = SpawnBlock(branches[i].transform.Find("Lightning_" + countB[i]).Find("tip").position, b);
                 } else {
-                    b = SpawnBlock(branches[i].transform.Find("tip").position, b);
+                    b = SpawnBlock(branches[i].transform.Find("tip").position, branches[i]);
                 }
                 b.transform.parent = branches[i].transform;
                 countB[i]++;

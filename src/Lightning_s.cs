@@ -33,7 +33,7 @@ public class Lightning_s : MonoBehaviour {
         transform.Rotate(0, 0, Random.Range(range * -1, range));
         rend = this.GetComponent<SpriteRenderer>();
         rend.color = fadeCol;
-        rand = Random.Range(0, 1);
+        rand = Random.Range(0, 2);
         rend.sprite = endSprite[rand];
         if(Random.Range(0f,1f) < spawnChance) {
             rand = Random.Range(0, 2);

@@ -49,7 +49,7 @@ public class MenuButtons : MonoBehaviour
     {
         PhotonNetwork.offlineMode = true;
 
-        t = 0.3f;
+        t = Time.time + 0.3f;
 
         ss = GetComponent<ScreenShake>();
         ah = variableManager.GetComponent<AnalyticsHandler>();
@@ -348,8 +348,8 @@ public class MenuButtons : MonoBehaviour
             if (p2Controller == 0)
             {
                 // Contorller
-                greenLightIcons[2].SetActive(false);
-                greenLightIcons[3].SetActive(false);
+                greenLightIcons[0].SetActive(false);
+                greenLightIcons[1].SetActive(false);
             
 
                 ButtonFade(8, true);
@@ -397,21 +397,21 @@ public class MenuButtons : MonoBehaviour
                 // Контorller
                 if (p2ControllerStyle == "A")
                 {
-                    greenLightIcons[2].SetActive(true);
-                    greenLightIcons[3].SetActive(false);
+                    greenLightIcons[0].SetActive(true);
+                    greenLightIcons[1].SetActive(false);
                 }
                 else
                 {
-                    greenLightIcons[3].SetActive(true);
-                    greenLightIcons[2].SetActive(false);
+                    greenLightIcons[1].SetActive(true);
+                    greenLightIcons[0].SetActive(false);
                 }
             }
             // P1
             if (p1Controller == 0)
             {
                 // Contorller
-                greenLightIcons[0].SetActive(false);
-                greenLightIcons[1].SetActive(false);
+                greenLightIcons[2].SetActive(false);
+                greenLightIcons[3].SetActive(false);
 
                 ButtonFade(11, true);
                 ButtonFade(12, true);
@@ -458,13 +458,13 @@ public class MenuButtons : MonoBehaviour
                 // Контorller
                 if (p1ControllerStyle == "A")
                 {
-                    greenLightIcons[0].SetActive(true);
-                    greenLightIcons[1].SetActive(false);
+                    greenLightIcons[2].SetActive(true);
+                    greenLightIcons[3].SetActive(false);
                 }
                 else
                 {
-                    greenLightIcons[1].SetActive(true);
-                    greenLightIcons[0].SetActive(false);
+                    greenLightIcons[3].SetActive(true);
+                    greenLightIcons[2].SetActive(false);
                 }
             }
         }
@@ -533,6 +533,7 @@ public class MenuButtons : MonoBehaviour
             if (sceneToLoad == "Quit")
             {
                 Application.Quit();
+                return;
             }
             else if (Application.loadedLevelName == "chooseLevelOnline")
             {

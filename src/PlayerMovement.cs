@@ -492,7 +492,7 @@ public class PlayerMovement : Photon.MonoBehaviour {
                             rbody.AddForce(Vector3.up * (JumpForce - 490));
                             Invoke("releaseJump", 0.4f);
                         }
-                        if (Input.GetButtonUp(JumpButton) && Controller || Jump && !Controller)
+                        if (Input.GetButtonUp(JumpButton) && Controller || Input.GetKeyUp(JumpKC) && !Controller)
                         {
                             if (jumpvariable && !grounded)
                             {
@@ -623,7 +623,6 @@ public class PlayerMovement : Photon.MonoBehaviour {
         {
             if (PhotonNetwork.isMasterClient || PhotonNetwork.offlineMode)
             {
-                DeActivateBuff("all");
                 GrabBuff(other.name);
             }
         }
@@ -658,7 +657,8 @@ public class PlayerMovement : Photon.MonoBehaviour {
         {
             photonView.RPC("GrabBuff", PhotonTargets.OthersBuffered, buff);
         }
-        
+        DeActivateBuff("all");
+
         GameObject c = Instantiate(gibSpawner, transform.position, Quaternion.identity) as GameObject;
 
         switch (buff)
@@ -1071,7 +1071,7 @@ public class PlayerMovement : Photon.MonoBehaviour {
                 break;
             default:
                 Debug.Log("StyleController: " + styleC);
-                break;
+                goto case "B";
         }
         
         switch (styleKB)

@@ -31,12 +31,13 @@ public class PlayerMovement2 : Photon.MonoBehaviour {
 			} else {
 				// Network player, receive data
 				correctPlayerPos = (Vector3)stream.ReceiveNext();
+				appliedInitialUpdate = true;
 			}
 		}
 	}
 	// Update is called once per frame
 	private void Update () {
-		if (!photonView.isMine && !PhotonNetwork.offlineMode) {
+		if (!photonView.isMine && !PhotonNetwork.offlineMode && appliedInitialUpdate) {
 
 			float distanceToSmooth = Vector3.Distance(transform.position, correctPlayerPos);
 

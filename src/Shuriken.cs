@@ -39,19 +39,19 @@ public class Shuriken : MonoBehaviour
 
         if (left && !up)
         {
-            pos += new Vector2(Mathf.Cos(transform.rotation.z) * speed * Time.deltaTime, Mathf.Sin(transform.rotation.z) * speed * Time.deltaTime);
+            pos += new Vector2(Mathf.Cos(transform.eulerAngles.z * Mathf.Deg2Rad) * speed * Time.deltaTime, Mathf.Sin(transform.eulerAngles.z * Mathf.Deg2Rad) * speed * Time.deltaTime);
         }
         if (!left && !up)
         {
-            pos -= new Vector2(Mathf.Cos(transform.rotation.z) * speed * Time.deltaTime, Mathf.Sin(transform.rotation.z) * speed * Time.deltaTime);
+            pos -= new Vector2(Mathf.Cos(transform.eulerAngles.z * Mathf.Deg2Rad) * speed * Time.deltaTime, Mathf.Sin(transform.eulerAngles.z * Mathf.Deg2Rad) * speed * Time.deltaTime);
         }
         if (!left && up)
         {
-            pos -= new Vector2(Mathf.Cos(transform.rotation.z) * speed * Time.deltaTime, Mathf.Sin(transform.rotation.z) * speed * Time.deltaTime);
+            pos -= new Vector2(Mathf.Cos(transform.eulerAngles.z * Mathf.Deg2Rad) * speed * Time.deltaTime, Mathf.Sin(transform.eulerAngles.z * Mathf.Deg2Rad) * speed * Time.deltaTime);
         }
         if (left && up)
         {
-            pos += new Vector2(Mathf.Cos(transform.rotation.z) * speed * Time.deltaTime, Mathf.Sin(transform.rotation.z) * speed * Time.deltaTime);
+            pos += new Vector2(Mathf.Cos(transform.eulerAngles.z * Mathf.Deg2Rad) * speed * Time.deltaTime, Mathf.Sin(transform.eulerAngles.z * Mathf.Deg2Rad) * speed * Time.deltaTime);
         }
 
         transform.position = pos;

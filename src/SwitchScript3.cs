@@ -56,7 +56,7 @@ public class SwitchScript3 : Photon.MonoBehaviour {
 		if (other.gameObject.tag == "Player1Punch" || other.gameObject.tag == "Player2Punch") {
 			Instantiate(SwitchEf, gameObject.transform.position, gameObject.transform.localRotation);
 
-			if (PhotonNetwork.offlineMode || other.transform.parent.GetComponent<PhotonView> ().isMine) {
+			if (PhotonNetwork.offlineMode || PhotonNetwork.isMasterClient) {
 				int counter = 0;
 				bool breaker = false;
 				while (counter <= spawns.Length) {
@@ -203,7 +203,7 @@ public class SwitchScript3 : Photon.MonoBehaviour {
 		else
 			transform.parent = null;
 
-		transform.rotation = new Quaternion (0, 0, 0, 0);
+		transform.rotation = Quaternion.identity;
 
 		if (player == 1)
 			scrScore.AddPlayer1Score (1);

@@ -76,7 +76,7 @@ public class TrainSpawner : Photon.MonoBehaviour {
 
 		GameObject trainObj = GameObject.Find ("trap_Train(Clone)");
 		//Flips the sprite
-		trainObj.transform.rotation = new Quaternion (trainObj.transform.rotation.x, trainObj.transform.rotation.y-180.0f, trainObj.transform.rotation.z, trainObj.transform.rotation.w);
+		trainObj.transform.rotation = trainObj.transform.rotation * Quaternion.Euler (0, 180.0f, 0);
 
 		sLLrend.sprite = signalLightYellow;
 		Invoke ("ActivateRight", 2.0f);

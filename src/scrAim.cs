@@ -4,7 +4,7 @@
  * and reads the fire key. Both paths call Fire, which spawns the bullet directly when offline;
  * online, it is relayed as an RPC so every client spawns it. The owner streams its rotation in
  * OnPhotonSerializeView for the other clients. The parent is either set in the inspector or found
- * by name later, which also picks the gamepad axes and the keyboard fire key.
+ * by name later; either way it picks the gamepad axes and the keyboard fire key.
  */
 using UnityEngine;
 
@@ -73,13 +73,18 @@ public class scrAim : Photon.MonoBehaviour {
         audio = GetComponent<AudioSource>();
         pControl = GameObject.Find("GameController/PauseControl").GetComponent<PauseControl>();
 
-        // With a parent set in the inspector, the input mode is read now; otherwise Update binds
-        // it later by name.
+        // With a parent set in the inspector, the input mode, axes and fire key are read now;
+        // otherwise Update binds them later by name.
         if (parent)
         {
 
             pMov = parent.GetComponent<PlayerMovement>();
             controller = pMov.Controller;
+            int i = parent.name == "Player2" && PhotonNetwork.offlineMode ? 2 : 1;
+            RYAxis = "R_YAxis_" + i;
+            RXAxis = "R_XAxis_" + i;
+            string styleKB = PlayerPrefs.GetString("P" + i + "_Style_KB");
+            shootKC = styleKB == "A" ? KeyCode.R : styleKB == "B" ? KeyCode.P : styleKB == "C" ? KeyCode.Keypad2 : shootKC;
             if(parent.name == "Player2" && !PhotonNetwork.offlineMode)
             {
                 // Reversing the speed flips the force applied in Fire, so online Player2's bullets

@@ -25,7 +25,9 @@ public class scrDestroyShot : MonoBehaviour {
         
         if(other.tag == "shot")
         {
-            ah.addHitRate(5);
+            // Both shots of a pair get this call; one of them counts the hit.
+            if(gameObject.name != "Player2_Shot")
+                ah.addHitRate(5);
             Destroy(other.gameObject);
             Destroy(gameObject);
         }

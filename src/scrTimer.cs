@@ -21,13 +21,12 @@ public class scrTimer : Photon.MonoBehaviour {
     // Use this for initialization
     void Start () {
         Timer = GetComponent<Text>();
-        UpdateTimerText();
         scrScore.Player1ScoreText = GameObject.Find("Canvas/P1ScoreCtrl");
         scrScore.Player2ScoreText = GameObject.Find("Canvas/P2ScoreCtrl");
         tileRend = tile.GetComponent<SpriteRenderer>();
         variableManager = GameObject.Find("VariableManager(Clone)");
         ah = variableManager.GetComponent<AnalyticsHandler>();
-
+        UpdateTimerText();
     }
 
    public void StartCounter()

@@ -50,6 +50,7 @@ namespace UnityEngine
         public static bool anyKeyDown { get { return keys.down.Count > 0 || buttons.down.Count > 0; } }
         public static bool GetKey(KeyCode key) { return keys.now.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return keys.down.Contains(key); }
+        public static bool GetKeyUp(KeyCode key) { return keys.up.Contains(key); }
         public static bool GetButtonDown(string buttonName) { return buttons.down.Contains(buttonName); }
         public static bool GetButtonUp(string buttonName) { return buttons.up.Contains(buttonName); }
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0; }

@@ -121,6 +121,17 @@ namespace UnityEngine
 
         internal Quaternion Inverse() { return new Quaternion(-x, -y, -z, w); }
 
+        // The Euler angles (degrees, 0 to 360) that Euler turns back into this rotation.
+        internal Vector3 EulerAngles()
+        {
+            double ax = Math.Asin(Math.Max(-1, Math.Min(1, 2 * (w * x - y * z))));
+            double ay = Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y));
+            double az = Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z));
+            return new Vector3(Degrees(ax), Degrees(ay), Degrees(az));
+        }
+
+        static float Degrees(double radians) { return (float)((radians * 180 / Math.PI + 360) % 360); }
+
         // Transforms keep unit rotations; a zero quaternion becomes the identity.
         internal Quaternion Normalized()
         {
@@ -162,6 +173,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float Rad2Deg = (float)(180 / Math.PI);
+        public const float Deg2Rad = (float)(Math.PI / 180);
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }

@@ -30,6 +30,7 @@ namespace UnityEngine
         }
 
         internal Vector3 lossyScale { get { return up == null ? localScale : Vector3.Scale(up.lossyScale, localScale); } }
+        public Vector3 eulerAngles { get { return rotation.EulerAngles(); } }
         public Vector3 right { get { return rotation * new Vector3(1, 0, 0); } }
         public Transform root { get { return up == null ? this : up.root; } }
 

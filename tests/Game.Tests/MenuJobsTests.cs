@@ -14,7 +14,7 @@ public class MenuJobsTests
         p.Do("wait 1", "press Space", "wait 0.1");
         if (page != null)
         {
-            p.Do("press Escape", "wait 0.1", "click Canvas/" + page, "wait 1.1");
+            p.Do("press Escape", "wait 0.4", "click Canvas/" + page, "wait 1.1");
         }
         return p;
     }
@@ -22,7 +22,7 @@ public class MenuJobsTests
     static Play Menu()
     {
         Play p = Start();
-        p.Do("press Escape", "wait 0.1", "press Escape", "wait 0.1");
+        p.Do("press Escape", "wait 0.1", "press Escape", "wait 0.4");
         return p;
     }
 
@@ -75,7 +75,7 @@ public class MenuJobsTests
     public void An_online_stage_button_bursts_into_gibs_and_loads_its_stage_online()
     {
         using Play p = Menu();
-        p.Do("click Canvas/ButtonOnline", "wait 1.1");
+        p.Do("click Canvas/ButtonOnline", "wait 1.4");
         Assert.NotNull(GameObject.Find("NetworkManager(Clone)"));
         p.Do("click Canvas/ButtonOnline2");
         Assert.False(Active(p, "Canvas/ButtonOnline2"));
@@ -145,7 +145,7 @@ public class MenuJobsTests
         using Play p = Start("ButtonHandicap");
         p.Do(set.Select(s => "slide Canvas/" + s.slider + " " + s.v).ToArray());
         Assert.Equal(set.Select(s => s.v), set.Select(s => PlayerPrefs.GetInt(s.key)));
-        p.Do("press Escape", "wait 0.1", "click Canvas/ButtonHandicap", "wait 1.1");
+        p.Do("press Escape", "wait 0.4", "click Canvas/ButtonHandicap", "wait 1.1");
         foreach (var s in set)
         {
             Assert.Contains("value=" + s.v, p.Do("show Canvas/" + s.slider));
@@ -161,7 +161,7 @@ public class MenuJobsTests
         using Play q = new Play(prefs: p.Prefs);
         q.Do("wait 0.1");
         Assert.Equal(0.3f, AudioListener.volume);
-        q.Do("wait 1", "press Space", "wait 0.1", "press Escape", "wait 0.1", "click Canvas/ButtonSound", "wait 1.1");
+        q.Do("wait 1", "press Space", "wait 0.1", "press Escape", "wait 0.4", "click Canvas/ButtonSound", "wait 1.1");
         Assert.Contains("value=0.3", q.Do("show Canvas/SliderVolume"));
     }
 
@@ -175,7 +175,7 @@ public class MenuJobsTests
         p.Do("click Canvas/FullscreenToggleGroup/FullscreenToggle");
         Assert.True(Screen.fullScreen);
         Assert.False(Active(p, "Canvas/ResolutionToggleGroup"));
-        p.Do("press Escape", "wait 0.1", "click Canvas/ButtonScreen", "wait 1.1");
+        p.Do("press Escape", "wait 0.4", "click Canvas/ButtonScreen", "wait 1.1");
         Assert.Contains("isOn=True", p.Do("show Canvas/FullscreenToggleGroup/FullscreenToggle"));
         Assert.False(Active(p, "Canvas/ResolutionToggleGroup"));
         p.Do("click Canvas/FullscreenToggleGroup/WindowedToggle");
@@ -187,8 +187,8 @@ public class MenuJobsTests
     public void Tutorial_screens_show_only_the_icons_of_each_players_setup()
     {
         using Play p = Start();
-        p.Do("click Canvas/Player2Toggles/ToggleControllerOn2", "press Escape", "wait 0.1", "press Escape", "wait 0.1",
-            "click Canvas/ButtonTutorial", "wait 1.1");
+        p.Do("click Canvas/Player2Toggles/ToggleControllerOn2", "press Escape", "wait 0.1", "press Escape", "wait 0.4",
+            "click Canvas/ButtonTutorial", "wait 1.4");
         // Player 2 on a pad of style B, player 1 on keyboard style C.
         var screens = new (string[] icons, string[] shown)[]
         {
@@ -202,7 +202,7 @@ public class MenuJobsTests
             {
                 Assert.True(Active(p, "Canvas/" + icon) == shown.Contains(icon), p.Do("show Canvas/Title") + icon);
             }
-            p.Do("click Canvas/ButtonNext", "wait 1.1");
+            p.Do("click Canvas/ButtonNext", "wait 1.4");
         }
     }
 
@@ -245,7 +245,7 @@ public class MenuJobsTests
     public void Results_show_the_higher_score_or_a_draw_send_their_events_and_ending_resets_the_scores()
     {
         using Play p = Start("ButtonHandicap");
-        p.Do("slide Canvas/Knockback1Slider 3", "slide Canvas/Stun2Slider 1", "slide Canvas/Points2Slider 2", "press Escape", "wait 0.1", "press Escape", "wait 0.1");
+        p.Do("slide Canvas/Knockback1Slider 3", "slide Canvas/Stun2Slider 1", "slide Canvas/Points2Slider 2", "press Escape", "wait 0.1", "press Escape", "wait 0.4");
         string won = Match(p, () => scrScore.AddPlayer2Score(2));
         Assert.Contains("[analytics] gameOver P1 Score: =0, P2 Score: =2, P1HC Knockback: =3, P1HC Stun Length: =0, P1HC Points: =0, "
             + "P2HC Knockback: =0, P2HC Stun Length: =1, P2HC Points: =2\n[analytics] hitRate ", won.Replace("\r", ""));
@@ -253,7 +253,7 @@ public class MenuJobsTests
         Assert.Contains("clip=win", p.Do("show WinController"));
         p.Do("click Canvas/ButtonMenu");
         Assert.Equal(0, scrScore.Player1Score + scrScore.Player2Score);
-        Assert.Contains("[scene] menuGreenLight", p.Do("wait 1.1"));
+        Assert.Contains("[scene] menuGreenLight", p.Do("wait 1.4"));
         // The next match starts from 0-0 and ends level.
         Assert.Contains("[analytics] gameOver P1 Score: =0, P2 Score: =0,", Match(p, () => { }));
         Assert.Equal(new[] { false, false, true }, new[] { "WinnerRed", "WinnerBlue", "Draw" }.Select(b => Active(p, "WinController/" + b)));

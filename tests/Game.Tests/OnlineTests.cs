@@ -31,7 +31,7 @@ public class OnlineTests
     public void An_online_stage_connects_waits_for_the_opponent_counts_down_spawns_both_players_and_EndGame_disconnects()
     {
         using Play p = new Play();
-        p.Do("wait 1", "press Space", "wait 0.1", "press Escape", "wait 0.1", "press Escape", "wait 0.1", "click Canvas/ButtonOnline", "wait 1.1");
+        p.Do("wait 1", "press Space", "wait 0.1", "press Escape", "wait 0.1", "press Escape", "wait 0.4", "click Canvas/ButtonOnline", "wait 1.4");
         Assert.Contains("[scene] chooseLevelOnline", p.Output);
         Assert.True(PhotonNetwork.offlineMode);
         NetworkManager nm = GameObject.Find("NetworkManager(Clone)").GetComponent<NetworkManager>();
@@ -147,15 +147,34 @@ public class OnlineTests
         Assert.False(nm.Connected);
         Assert.False(PhotonNetwork.connected || PhotonNetwork.inRoom);
         Assert.Equal(0, scrScore.Player1Score + scrScore.Player2Score);
-        Assert.Contains("[scene] menuGreenLight", p.Do("wait 1.1"));
+        Assert.Contains("[scene] menuGreenLight", p.Do("wait 1.4"));
         Assert.True(PhotonNetwork.offlineMode);
 
         // An offline match afterwards: no connection, both players shown after the countdown.
-        p.Do("click Canvas/ButtonPlay", "wait 1.1", "click Canvas/ButtonMain", "wait 1.1", "wait 3.5");
+        p.Do("click Canvas/ButtonPlay", "wait 1.4", "click Canvas/ButtonMain", "wait 1.1", "wait 3.5");
         Assert.True(PhotonNetwork.offlineMode);
         Assert.False(nm.Connected);
         Assert.NotNull(GameObject.Find("Player1"));
         Assert.NotNull(GameObject.Find("Player2"));
         Assert.DoesNotContain("[error]", p.Output.Substring(p.Output.IndexOf("[scene] menuGreenLight", p.Output.IndexOf("[scene] win"))));
+    }
+
+    [Fact] // J21: the master rolls the trap for a punch of either player
+    public void On_stage3_the_opponents_punch_on_the_switch_starts_a_trap_and_scores()
+    {
+        using Play p = new Play(2);
+        p.Do("wait 1", "press Space", "wait 0.1", "press Escape", "wait 0.1", "press Escape", "wait 0.4", "click Canvas/ButtonOnline", "wait 1.4",
+            "click Canvas/ButtonOnline3", "wait 1.2", "opponent", "wait 4.2");
+        GameObject p2 = GameObject.Find("Player2"), sw = GameObject.Find("Switch");
+        Vector3 at = sw.transform.position;
+        Assert.False(p2.GetPhotonView().isMine);
+
+        // The opponent's player, by the switch, punches: its copy here gets the punch the server relays.
+        p2.transform.position = at;
+        p2.SendMessage("PunchRPC");
+        p.Do("wait 0.3");
+        Assert.Equal(1, Arena.Slots().Count(s => s));
+        Assert.NotEqual(at, sw.transform.position);
+        Assert.Equal(1, scrScore.Player2Score);
     }
 }

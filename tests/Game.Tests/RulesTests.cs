@@ -27,19 +27,22 @@ public class RulesTests
     [Fact]
     public void A_dart_passes_an_immune_player_and_kills_one_without_immunity()
     {
-        // The first buff is immunity at x -6 (seed 17) or at x 6 (seed 23). Player2 walks to -5.7 as it
-        // appears, then Player1 punches the switch: the statues shoot, the left dart flies along the floor.
-        foreach ((int seed, bool immune) in new[] { (17, true), (23, false) })
+        // The first buff is immunity at x -6 (seed 59) or at x 6 (seed 23). As it appears Player1 punches the
+        // switch: the statues shoot, the left dart flies along the floor once the statue's animation is over,
+        // while Player2 walks to -5.7.
+        foreach ((int seed, bool immune) in new[] { (59, true), (23, false) })
         {
             using Play p = Arena.Fight(seed);
-            p.Do("wait 6", "hold D 0.4", "hold LeftArrow 0.36", "press KeypadEnter", "wait 0.2");
+            p.Do("wait 6", "hold LeftArrow 0.36", "press KeypadEnter", "wait 0.2");
             Assert.True(GameObject.Find("GameController").GetComponent<GameControllerScript>().statuesActive);
+            Assert.Null(GameObject.Find("trap_dart"));
+            p.Do("hold D 0.4");
             Assert.Equal(immune, Arena.Player(2).Immunity);
-            p.Do("wait 2");
+            p.Do("wait 2.6");
             Assert.Equal(immune ? (1, 0) : (4, 0), (scrScore.Player1Score, scrScore.Player2Score));
             if (immune)
             {
-                p.Do("wait 1.2"); // the same dart goes on to Player1
+                p.Do("wait 1.4"); // the same dart goes on to Player1
                 Assert.Equal((1, 3), (scrScore.Player1Score, scrScore.Player2Score));
             }
         }

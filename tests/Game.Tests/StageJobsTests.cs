@@ -22,7 +22,7 @@ static class Arena
             p.Do(handicap);
             p.Do("press Escape", "wait 1.5");
         }
-        p.Do("click Canvas/ButtonBack", "wait 1.2", "click Canvas/ButtonPlay", "wait 1.2", "click Canvas/Button" + stage, "wait 1.2");
+        p.Do("click Canvas/ButtonBack", "wait 1.4", "click Canvas/ButtonPlay", "wait 1.4", "click Canvas/Button" + stage, "wait 1.2");
         return p;
     }
 
@@ -213,7 +213,7 @@ public class StageJobsTests
         Traps("Main", A("wait 4", "hold LeftArrow 0.36", "press KeypadEnter"),
             new Trap(2, 1, A("wait 1.4", "hold LeftArrow 0.45"), 1, () => UnityEngine.Object.FindObjectsOfType<SahaAnsaScript>().Any(s => s.GetComponent<Hazard>())),
             new Trap(1, 2, A("wait 3.4"), 3, () => GameObject.Find("Acid").GetComponent<ParticleSystem>() != null),
-            new Trap(3, 3, A("wait 1.8"), 2, () => Controller.statuesActive),
+            new Trap(3, 3, A("wait 2.8"), 2, () => Controller.statuesActive),
             new Trap(15, 4, A("wait 4.5"), 2, () => Controller.lightningActive));
     }
 
