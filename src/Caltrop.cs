@@ -11,9 +11,9 @@ public class Caltrop : MonoBehaviour
 		deathZone.SetActive (false);
 	}
 
-	void OnTriggerEnter2D (Collider2D asd)
+	void OnTriggerEnter2D (Collider2D other)
 	{
-		if (asd.tag == "Ground") {
+		if (other.tag == "Ground") {
 			deathZone.SetActive (true);
 		}
 	}

@@ -40,9 +40,9 @@ public class CaltropBarrel : Photon.MonoBehaviour
 	}
 	
 	// Call the function to throw caltrops
-	void OnTriggerEnter2D (Collider2D asd)
+	void OnTriggerEnter2D (Collider2D other)
 	{
-		if (asd.tag == "Ground") {
+		if (other.tag == "Ground") {
 			List<GameObject> list = new List<GameObject> ();
 
 			//gib 

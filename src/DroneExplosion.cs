@@ -14,12 +14,12 @@ public class DroneExplosion : MonoBehaviour {
 		ss = Camera.main.GetComponent<ScreenShake>();
 	}
 
-	private void OnTriggerEnter2D(Collider2D asd)
+	private void OnTriggerEnter2D(Collider2D other)
 	{
-		if(asd.tag == "Missile")
+		if(other.tag == "Missile")
 		{
 			ss.Shake();
-			Destroy(asd.gameObject);
+			Destroy(other.gameObject);
 
 			Deathzone.SetActive(true);
 			Deathzone.GetComponent<DeathzoneDeactivator>().OnActivation();
