@@ -394,7 +394,7 @@ public class MenuButtons : MonoBehaviour
                 greenLightIcons[15].SetActive(false);
                 greenLightIcons[16].SetActive(false);
 
-                // Контorller
+                // Controller
                 if (p2ControllerStyle == "A")
                 {
                     greenLightIcons[0].SetActive(true);
@@ -455,7 +455,7 @@ public class MenuButtons : MonoBehaviour
                 greenLightIcons[18].SetActive(false);
                 greenLightIcons[19].SetActive(false);
 
-                // Контorller
+                // Controller
                 if (p1ControllerStyle == "A")
                 {
                     greenLightIcons[2].SetActive(true);
