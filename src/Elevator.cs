@@ -37,7 +37,7 @@ public class Elevator : MonoBehaviour {
 		normalSpeed = 4;
 		angrySpeed = 10;
 
-		Invoke("StartChecker", 4);
+		Invoke("StartChecker", delay);
 
 		TrapDeactivate();
 	}

@@ -392,7 +392,7 @@ public class PlayerMovement : Photon.MonoBehaviour {
 
                                     if (!grounded)
                                     {
-                                        HorizontalInput = 0.8f;
+                                        HorizontalInput = slowDownWhileJumping;
                                     }
                                     else
                                     {
@@ -404,7 +404,7 @@ public class PlayerMovement : Photon.MonoBehaviour {
 
                                     if (!grounded)
                                     {
-                                        HorizontalInput = -0.8f;
+                                        HorizontalInput = -slowDownWhileJumping;
                                     }
                                     else
                                     {
@@ -417,7 +417,7 @@ public class PlayerMovement : Photon.MonoBehaviour {
                                 {
                                     if (!grounded)
                                     {
-                                        HorizontalInput = -0.8f;
+                                        HorizontalInput = -slowDownWhileJumping;
                                     }
                                     else
                                     {
@@ -428,7 +428,7 @@ public class PlayerMovement : Photon.MonoBehaviour {
                                 {
                                     if (!grounded)
                                     {
-                                        HorizontalInput = 0.8f;
+                                        HorizontalInput = slowDownWhileJumping;
                                     }
                                     else
                                     {
