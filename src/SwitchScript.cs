@@ -86,13 +86,13 @@ public class SwitchScript : Photon.MonoBehaviour
                 while (i <= spawns.Length)
                 {
                     
-                    int ok = UnityEngine.Random.Range(1, spawns.Length);
-                    switch (ok)
+                    int result = UnityEngine.Random.Range(1, spawns.Length);
+                    switch (result)
                     {
 
 
                         case 1:
-                            if (spawns[ok])
+                            if (spawns[result])
                             {
                                 break;
                             }
@@ -100,7 +100,7 @@ public class SwitchScript : Photon.MonoBehaviour
                             made = true;
                             break;
                         case 2:
-                            if (spawns[ok])
+                            if (spawns[result])
                             {
                                 break;
                             }
@@ -108,7 +108,7 @@ public class SwitchScript : Photon.MonoBehaviour
                             made = true;
                             break;
                         case 3:
-                            if (spawns[ok])
+                            if (spawns[result])
                             {
                                 break;
                             }
@@ -116,7 +116,7 @@ public class SwitchScript : Photon.MonoBehaviour
                             Spawn3();
                             break;
                         case 4:
-                            if (spawns[ok])
+                            if (spawns[result])
                             {
                                 break;
                             }

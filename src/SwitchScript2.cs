@@ -59,13 +59,13 @@ public class SwitchScript2 : Photon.MonoBehaviour
                 while (i <= spawns.Length)
                 {
 
-                    int ok = UnityEngine.Random.Range(1, spawns.Length);
-                    switch (ok)
+                    int result = UnityEngine.Random.Range(1, spawns.Length);
+                    switch (result)
                     {
 
 
                         case 1:
-                            if (spawns[ok])
+                            if (spawns[result])
                             {
                                 break;
                             }
@@ -73,7 +73,7 @@ public class SwitchScript2 : Photon.MonoBehaviour
                             made = true;
                             break;
                         case 2:
-                            if (spawns[ok])
+                            if (spawns[result])
                             {
                                 break;
                             }
@@ -81,7 +81,7 @@ public class SwitchScript2 : Photon.MonoBehaviour
                             made = true;
                             break;
                         case 3:
-                            if (spawns[ok])
+                            if (spawns[result])
                             {
                                 break;
                             }
@@ -89,7 +89,7 @@ public class SwitchScript2 : Photon.MonoBehaviour
                             Spawn3();
                             break;
                         case 4:
-                            if (spawns[ok])
+                            if (spawns[result])
                             {
                                 break;
                             }

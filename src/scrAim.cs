@@ -43,7 +43,7 @@ public class scrAim : Photon.MonoBehaviour {
     private bool transf = false;
 
     private Quaternion rot;
-    private GameObject bPrefab;
+    private GameObject bullet;
 
     /// <summary>
     /// Latest rotation read from the network stream; applied each frame on clients that don't own
@@ -310,18 +310,18 @@ public class scrAim : Photon.MonoBehaviour {
             if (buff == false)
             {
                 ah.addHitRate(2);
-                bPrefab = Instantiate(bulletPrefab, pos, rot) as GameObject;
+                bullet = Instantiate(bulletPrefab, pos, rot) as GameObject;
                 // The name marks the bullet's owner; scrDestroyShot matches Player1_Shot and
                 // Player2_Shot against the opposing player.
-                bPrefab.name = parent.name + "_Shot";
-                bPrefab.GetComponent<Rigidbody2D>().AddForce(-transform.right * bulletSpeed);
+                bullet.name = parent.name + "_Shot";
+                bullet.GetComponent<Rigidbody2D>().AddForce(-transform.right * bulletSpeed);
             }
             else if (buff == true)
             {
                 ah.addHitRate(4);
-                bPrefab = Instantiate(DeathBulletPrefab, pos, rot) as GameObject;
-                bPrefab.name = parent.name + "_DeadlyShot";
-                bPrefab.GetComponent<Rigidbody2D>().AddForce(-transform.right * bulletSpeed);
+                bullet = Instantiate(DeathBulletPrefab, pos, rot) as GameObject;
+                bullet.name = parent.name + "_DeadlyShot";
+                bullet.GetComponent<Rigidbody2D>().AddForce(-transform.right * bulletSpeed);
                 deadlyshotBuff = false;
                 pMov.DeActivateBuff("shot");
             }

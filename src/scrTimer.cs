@@ -69,17 +69,17 @@ public class scrTimer : Photon.MonoBehaviour {
             tileRend.sprite = redTile; 
         }
 
-        string zero;
+        string secondsText;
         // Single digits get a leading zero, so 7 shows as 07.
         if (seconds.ToString().Length < 2)
         {
-           zero = "0" + seconds.ToString();
+           secondsText = "0" + seconds.ToString();
         }
         else
         {
-            zero = seconds.ToString();
+            secondsText = seconds.ToString();
         }
-        Timer.text = zero;
+        Timer.text = secondsText;
 
         //When the counter hits zero, end the game
         if (seconds < 1)
