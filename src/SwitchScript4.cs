@@ -194,8 +194,7 @@ public class SwitchScript4 : Photon.MonoBehaviour {
 
 		for (int i = 0; i< spikes.Length; i++)
 		{
-			Animator thisAnimator = spikes[i].GetComponent<Animator>();
-			thisAnimator.SetBool("active", false);
+			spikes[i].GetComponent<Animator>().SetBool("active", false);
 		}
 	}
 		

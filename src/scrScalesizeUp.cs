@@ -17,7 +17,6 @@ public class scrScalesizeUp : MonoBehaviour {
 	
 	void Update () {
         transform.localScale += new Vector3(1, 1, 0);
-        SpriteRenderer color = gameObject.GetComponent<SpriteRenderer>();
-        color.color -= new Color(0, 0, 0, fadevalue);
+        GetComponent<SpriteRenderer>().color -= new Color(0, 0, 0, fadevalue);
     }
 }
