@@ -30,7 +30,7 @@ public class MenuJobsTests
 
     static float Alpha(string show) => float.Parse(Regex.Match(show, @"color=\([^,]+,[^,]+,[^,]+,([^)]+)\)").Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
 
-    [Fact] // J1
+    [Fact]
     public void First_start_writes_defaults_and_a_key_after_half_a_second_opens_the_controls()
     {
         using Play p = new Play();
@@ -51,7 +51,7 @@ public class MenuJobsTests
         Assert.Contains("[scene] optionsControlsGreenLight", p.Do("press Space"));
     }
 
-    [Fact] // J2
+    [Fact]
     public void A_menu_button_loads_its_scene_one_second_after_the_click_and_Escape_goes_back()
     {
         using Play p = Menu();
@@ -60,7 +60,7 @@ public class MenuJobsTests
         Assert.Equal("[scene] menuGreenLight", p.Do("press Escape").Trim());
     }
 
-    [Fact] // J2: the Greenlight button and Quit
+    [Fact]
     public void Greenlight_opens_the_page_and_Quit_ends_the_program_with_its_event()
     {
         using Play p = Menu();
@@ -71,7 +71,7 @@ public class MenuJobsTests
         Assert.True(EngineHost.QuitRequested);
     }
 
-    [Fact] // J2: online stage buttons
+    [Fact]
     public void An_online_stage_button_bursts_into_gibs_and_loads_its_stage_online()
     {
         using Play p = Menu();
@@ -84,7 +84,7 @@ public class MenuJobsTests
         Assert.False(PhotonNetwork.offlineMode);
     }
 
-    [Fact] // J2: explanation texts
+    [Fact]
     public void Handicap_explanations_show_under_the_pointer_and_hide_when_it_leaves()
     {
         using Play p = Start("ButtonHandicap");
@@ -98,7 +98,7 @@ public class MenuJobsTests
         Assert.False(Active(p, "Canvas/Texts/PointsExp"));
     }
 
-    [Fact] // J3
+    [Fact]
     public void A_keyboard_style_held_by_one_player_is_locked_for_the_other_and_survives_a_restart()
     {
         using Play p = Start();
@@ -117,7 +117,7 @@ public class MenuJobsTests
         Assert.Contains("interactable=True", q.Do("show Canvas/Player1KBStyles/C"));
     }
 
-    [Fact] // J3: controller on/off and controller style
+    [Fact]
     public void Controller_styles_react_only_with_the_controller_on_and_switch_the_pad_icons()
     {
         using Play p = Start();
@@ -134,7 +134,7 @@ public class MenuJobsTests
         Assert.True(Active(p, "Canvas/Icons/P1KeysC") && !Active(p, "Canvas/Icons/P1PadA"));
     }
 
-    [Fact] // J4
+    [Fact]
     public void Handicap_sliders_are_saved_and_each_shown_again_on_its_own_slider()
     {
         var set = new (string slider, string key, int v)[]
@@ -152,7 +152,7 @@ public class MenuJobsTests
         }
     }
 
-    [Fact] // J5
+    [Fact]
     public void Volume_is_saved_applied_and_applied_again_after_a_restart()
     {
         using Play p = Start("ButtonSound");
@@ -165,7 +165,7 @@ public class MenuJobsTests
         Assert.Contains("value=0.3", q.Do("show Canvas/SliderVolume"));
     }
 
-    [Fact] // J6
+    [Fact]
     public void Screen_page_sets_the_resolution_and_fullscreen_hides_the_resolutions()
     {
         using Play p = Start("ButtonScreen");
@@ -183,7 +183,7 @@ public class MenuJobsTests
         Assert.Contains("isOn=True", p.Do("show Canvas/ResolutionToggleGroup/1600x900Toggle"));
     }
 
-    [Fact] // J7
+    [Fact]
     public void Tutorial_screens_show_only_the_icons_of_each_players_setup()
     {
         using Play p = Start();
@@ -206,7 +206,7 @@ public class MenuJobsTests
         }
     }
 
-    [Fact] // J8
+    [Fact]
     public void Level_choice_moves_by_arrows_and_stick_and_Space_loads_the_chosen_level()
     {
         using Play p = Menu();
@@ -241,7 +241,7 @@ public class MenuJobsTests
         return p.Output.Substring(from);
     }
 
-    [Fact] // J19, with the handicaps the game-over event carries
+    [Fact]
     public void Results_show_the_higher_score_or_a_draw_send_their_events_and_ending_resets_the_scores()
     {
         using Play p = Start("ButtonHandicap");

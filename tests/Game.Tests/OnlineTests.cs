@@ -1,4 +1,4 @@
-// J21: an online match through the network stand-in, from the online level choice to a running match and back.
+// An online match through the network stand-in, from the online level choice to a running match and back.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -27,7 +27,7 @@ public class OnlineTests
         }
     }
 
-    [Fact] // J21
+    [Fact]
     public void An_online_stage_connects_waits_for_the_opponent_counts_down_spawns_both_players_and_EndGame_disconnects()
     {
         using Play p = new Play();
@@ -159,7 +159,7 @@ public class OnlineTests
         Assert.DoesNotContain("[error]", p.Output.Substring(p.Output.IndexOf("[scene] menuGreenLight", p.Output.IndexOf("[scene] win"))));
     }
 
-    [Fact] // J21: the master rolls the trap for a punch of either player
+    [Fact]
     public void On_stage3_the_opponents_punch_on_the_switch_starts_a_trap_and_scores()
     {
         using Play p = new Play(2);

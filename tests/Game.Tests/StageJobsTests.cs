@@ -57,7 +57,7 @@ static class Arena
 
 public class StageJobsTests
 {
-    [Fact] // J9
+    [Fact]
     public void Countdown_3_2_1_FIGHT_then_a_90_second_clock_red_under_11_ending_in_win_with_the_stage_stats()
     {
         using Play p = Arena.Enter(1);
@@ -85,7 +85,7 @@ public class StageJobsTests
         Assert.Matches(@"\[analytics\] matchS1Over DeathRay=\d+, Lightning=0, Sawblade=0, Dart=0, Acid=0\r?\n\[scene\] win", p.Do("wait 1"));
     }
 
-    [Fact] // J10
+    [Fact]
     public void A_shot_flies_and_vanishes_on_the_opponent_and_a_punch_knocks_away_harder_with_a_knockback_handicap()
     {
         // Only Player1 has a knockback handicap (4: +400 force); offline it must apply to Player1's fist only.
@@ -110,7 +110,7 @@ public class StageJobsTests
         Assert.InRange(pushedByP1, 3 * pushedByP2, 100);
     }
 
-    [Fact] // J11
+    [Fact]
     public void A_buff_appears_at_a_spawn_and_its_pickup_gives_its_effect()
     {
         using Play p = Arena.Fight(1);
@@ -130,7 +130,7 @@ public class StageJobsTests
         Assert.InRange(Arena.X("Player2") - x, 3.45f, 3.55f); // worn off after 5 s
     }
 
-    [Fact] // J12
+    [Fact]
     public void Leaving_the_arena_or_a_trap_kills_the_opponent_scores_3_plus_handicap_and_the_victim_returns_immune_with_traps_reset()
     {
         using Play p = Arena.Fight(1, "Main", "slide Canvas/Points1Slider 2", "slide Canvas/Points2Slider 2");
@@ -160,7 +160,7 @@ public class StageJobsTests
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<SahaAnsaScript>());
     }
 
-    [Fact] // J13
+    [Fact]
     public void Punching_the_switch_scores_a_point_moves_the_switch_and_starts_a_trap_on_each_stage()
     {
         foreach ((string stage, int seed, string toSwitch) in new[] { ("Main", 1, "hold LeftArrow 0.36"), ("Stage2", 1, "hold LeftArrow 0.36"), ("Stage3", 2, "hold LeftArrow 2.25"), ("Stage4", 1, "hold RightArrow 0.2") })
@@ -207,7 +207,7 @@ public class StageJobsTests
 
     static string[] A(params string[] s) => s;
 
-    [Fact] // J14
+    [Fact]
     public void Main_traps_start_from_the_switch_and_kill_a_player_in_them()
     {
         Traps("Main", A("wait 4", "hold LeftArrow 0.36", "press KeypadEnter"),
@@ -217,7 +217,7 @@ public class StageJobsTests
             new Trap(15, 4, A("wait 4.5"), 2, () => Controller.lightningActive));
     }
 
-    [Fact] // J15
+    [Fact]
     public void Stage2_traps_start_from_the_switch_and_kill_a_player_in_them()
     {
         // Player1 rides the right elevator; Player2 walks to the switch and punches it.
@@ -228,7 +228,7 @@ public class StageJobsTests
             new Trap(6, 4, A("hold D 0.2", "wait 6.5"), 2));
     }
 
-    [Fact] // J16
+    [Fact]
     public void Stage3_traps_start_from_the_switch_and_kill_a_player_in_them()
     {
         // Player1 jumps onto the right lower platform; Player2 punches the switch riding the robot.
@@ -240,7 +240,7 @@ public class StageJobsTests
             new Trap(2, 5, A("wait 3.5"), 1, () => Any<CaltropBarrel>() || Any<Caltrop>()));
     }
 
-    [Fact] // J17
+    [Fact]
     public void Stage4_traps_start_from_the_switch_and_kill_a_player_in_them_or_swap_the_controls()
     {
         Traps("Stage4", A("wait 4", "hold RightArrow 0.2", "press KeypadEnter"),
@@ -257,7 +257,7 @@ public class StageJobsTests
         Assert.True(Arena.X("Player1") > x + 1);
     }
 
-    [Fact] // J18
+    [Fact]
     public void Pause_by_Escape_stops_the_match_and_resumes_it()
     {
         using Play p = Arena.Fight(1);
@@ -277,7 +277,7 @@ public class StageJobsTests
         Assert.Equal(int.Parse(clock) - 1, int.Parse(Arena.Text("Canvas/Timer")));
     }
 
-    [Fact] // J20
+    [Fact]
     public void The_counted_hits_and_deaths_are_sent_at_the_end_of_the_match()
     {
         // Stage2: Player2 punches the switch (elevators), Player1 dies on the elevator, then shoots once.
